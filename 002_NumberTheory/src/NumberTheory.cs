@@ -679,6 +679,39 @@ namespace Number_Theory
         }
 
         /// <summary>
+        /// The first numBases primes that pBase2 finds from index on. Each search starts at the
+        /// index of the base found before it.
+        /// </summary>
+        public BigInteger[] pMod_Bases(string pMod, string pBase1, long numBases, string index)
+        {
+            BigInteger[] bases = new BigInteger[numBases];
+            for (long i = 0; i < numBases; i++)
+            {
+                bases[i] = pBase2(pMod, pBase1, index);
+                index = BigInteger.PrimeIndex(bases[i]).ToString();
+            }
+
+            return bases;
+        }
+
+        /// <summary>
+        /// Each base from pMod_Bases in column 0 and its sequence length, bitsOn(pBase1, base), in
+        /// column 1, both as text.
+        /// </summary>
+        public Object[,] pModLen_Bases(string pMod, string pBase1, long numBases, string index)
+        {
+            BigInteger[] bases = pMod_Bases(pMod, pBase1, numBases, index);
+            Object[,] retn = new Object[numBases, 2];
+            for (long i = 0; i < numBases; i++)
+            {
+                retn[i, 0] = bases[i].ToString();
+                retn[i, 1] = bitsOn(pBase1, bases[i].ToString()).ToString();
+            }
+
+            return retn;
+        }
+
+        /// <summary>
         /// p-mod of the two bases: (p2 mod p) - 1.
         /// </summary>
         /// <returns>
@@ -1022,7 +1055,7 @@ namespace Number_Theory
                                 // Insertion keeps ArrFactor sorted in ascending order as each new
                                 // product is added.
                                 for (n = ArrFactor.GetUpperBound(0); n >= i; n--) {
-                                    if (ArrFactor3[k, j] <= ArrFactor[n - 1])
+                                    if (ArrFactor3[k, j] >= ArrFactor[n - 1])
                                         break;
                                     ArrFactor[n] = ArrFactor[n - 1];
                                 }
@@ -1481,14 +1514,14 @@ namespace Number_Theory
 
                     if (nArrX > 0)
                         if (nArrX == ArrIn.GetUpperBound(0) && ArrIn[nArrX, nArrY] == null) //check for x = x max & y = 0 to have [x=x-1,y=0]
-                            Retn[nArrX, nArrY] = (Int64)ArrIn[nArrX - 1, nArrY] + (Int64)ArrIn[nArrX, 0];
+                            Retn[nArrX, nArrY] = Convert.ToInt64(ArrIn[nArrX - 1, nArrY]) + Convert.ToInt64(ArrIn[nArrX, 0]);
                         else
-                            Retn[nArrX, nArrY] = (Int64)ArrIn[nArrX - 1, nArrY] + (Int64)ArrIn[nArrX, nArrY];
+                            Retn[nArrX, nArrY] = Convert.ToInt64(ArrIn[nArrX - 1, nArrY]) + Convert.ToInt64(ArrIn[nArrX, nArrY]);
                 }
             }
             if (ArrIn[nArrX - 1, nArrY - 1] != null)
             {
-                Retn[nArrX, 0] = (Int64)ArrIn[nArrX - 1, 0] + (Int64)ArrIn[nArrX - 1, 1];
+                Retn[nArrX, 0] = Convert.ToInt64(ArrIn[nArrX - 1, 0]) + Convert.ToInt64(ArrIn[nArrX - 1, 1]);
                 Retn[nArrX, 1] = null;
             }
             return Retn;
