@@ -144,9 +144,16 @@ namespace BigIntegerLibrary
             Num n = number.value;
             if (n < 2)
                 return false;
-            foreach (long p in SmallPrimes())
+            // Reads the sieve in place: IsPrime runs inside factoring loops, and SmallPrimes copies.
+            if (sieveLimit < 1000)
+                Sieve(1000);
+            foreach (long p in primes)
+            {
+                if (p >= 1000)
+                    break;
                 if ((n % p).IsZero)
                     return n == p;
+            }
             // No factor below 1000 means prime below 1000^2.
             if (n < 1000000)
                 return true;
