@@ -1093,7 +1093,7 @@ namespace BigIntExcel {
         }
 
         [ExcelFunction(Description = "String to array conversion",
-                           Category = "Support Methods")]
+                           Category = "Support Methods", ExplicitRegistration = true)]
         public static object String2Array(
             [ExcelArgument(Name = "String Array",
                      Description = "The string to be converted to a 1 or 2 dimensional array")]
@@ -1105,8 +1105,9 @@ namespace BigIntExcel {
         }
 
         /// <summary>
-        /// This overload adds Force2D, and Excel-DNA registers each public ExcelFunction method
-        /// separately.
+        /// This overload adds Force2D and is the one registered as String2Array. Excel passes FALSE
+        /// for a Force2D left out, so it serves the one-argument form too, and the overload above is
+        /// not registered, so the two don't collide on one name.
         /// </summary>
         [ExcelFunction(Description = "String to array conversion",
                            Category = "Support Methods")]

@@ -66,7 +66,8 @@ namespace Number_Theory
                 // This is the multiplicative order of 2 modulo the input, worked out once before
                 // any division happens. It is used later to step candidate factors past the
                 // small-prime table. It must be computed while `number` is still the full input,
-                // because the loop below divides `number` down.
+                // because the loop below divides `number` down. An even input has no order (0), and
+                // then the search goes on by odd steps.
                 startOrder = Convert.ToInt64(Order(number.ToString(), 2).ToString());
                 while (factor <= number)
                 {
@@ -76,7 +77,7 @@ namespace Number_Theory
                     if (smallPrimes.Count > i)
                         factor = smallPrimes[i];
                     else
-                        if (number % startOrder == 1)
+                        if (startOrder != 0 && number % startOrder == 1)
                         {
                             imaxFactor = BigInteger.IntegerSqrt(number);
                             twoFactor = 1;
@@ -88,14 +89,14 @@ namespace Number_Theory
                             // Sets the candidate to the first value of the form step*k+1 at or
                             // above the current factor, then moves k on so the next candidate is
                             // one step further.
-                            endOrder = (factor / (twoFactor * startOrder)); factor = (twoFactor * startOrder) * endOrder++ + 1;
+                            endOrder = ((factor - 2) / (twoFactor * startOrder)) + 1; factor = (twoFactor * startOrder) * endOrder++ + 1;
 
-                            // The search stops either at the integer square root or at the first
-                            // candidate that divides. If it passes the root with no divisor,
-                            // whatever is left of `number` is reported as the final prime.
-                            while (!((factor >= imaxFactor) || (number % factor == 0)))
+                            // The search stops either past the integer square root or at the first
+                            // candidate that divides. If it passes the root with no divisor and
+                            // what is left of `number` is prime, it is reported as the final prime.
+                            while (!((factor > imaxFactor) || (number % factor == 0)))
                                 factor = (twoFactor * startOrder) * endOrder++ + 1;
-                            if (factor > imaxFactor)
+                            if (factor > imaxFactor && BigInteger.IsPrime(number))
                             {
                                 // Same grow-and-copy pattern: the row count becomes `length` and
                                 // the remaining value goes into the last row with power 1.
@@ -109,6 +110,14 @@ namespace Number_Theory
                                 ArrIn[length - 1, 0] = number.ToString();
                                 ArrIn[length - 1, 1] = 1;
                                 return ArrIn;
+                            }
+                            // Past the root with no divisor, what is left has a prime factor that
+                            // is not of the form step*k+1, so odd trial division takes over from
+                            // the end of the small-prime table.
+                            if (factor > imaxFactor)
+                            {
+                                startOrder = 0;
+                                factor = smallPrimes[smallPrimes.Count - 1];
                             }
 
                         }
@@ -1476,9 +1485,9 @@ namespace Number_Theory
 
                     //[Linear Factored Integer Mode]
                     if (Convert.ToString(Matrix[i, j]).Equals(Convert.ToString(j + 1)))
-                        ArrOut[i, 0] = Convert.ToString(Convert.ToDouble(ArrOut[i, 0]) * Math.Pow(_base, (_exp - 1)));
+                        ArrOut[i, 0] = (new BigInteger(Convert.ToString(ArrOut[i, 0])) * BigInteger.Power(_base, _exp - 1)).ToString();
                     else //nRes to the Power
-                        ArrOut[i, 0] = Convert.ToString(Convert.ToDouble(ArrOut[i, 0]) * Math.Pow(_base, _exp));
+                        ArrOut[i, 0] = (new BigInteger(Convert.ToString(ArrOut[i, 0])) * BigInteger.Power(_base, _exp)).ToString();
                 }
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Support_Methods
@@ -78,9 +79,8 @@ namespace Support_Methods
             if (TmpString.Contains(";") || Force2D)
             {
                 SplitStrings = TmpString.Split(delim, StringSplitOptions.None);
-                // Each row must hold at most two values, or the write to column 2 throws; a
-                // one-value row leaves column 1 null.
-                object[,] RetDoubleValue = new object[SplitStrings.GetUpperBound(0) + 1, 2];
+                // The widest row sets the column count; a shorter row leaves its last columns null.
+                object[,] RetDoubleValue = new object[SplitStrings.GetUpperBound(0) + 1, SplitStrings.Max(s => s.Split(comma, StringSplitOptions.None).Length)];
                 for (int a = 0; a <= SplitStrings.GetUpperBound(0); a++)
                 {
                     SplitString = SplitStrings[a].Split(comma, StringSplitOptions.None);

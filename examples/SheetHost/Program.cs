@@ -45,7 +45,7 @@ object? Evaluate(string formula)
     int dot = name.LastIndexOf('.');
     if (dot < 0)
         methods = addIn.GetExportedTypes().SelectMany(t => t.GetMethods())
-            .Where(m => m.GetCustomAttribute<ExcelFunctionAttribute>() != null);
+            .Where(m => m.GetCustomAttribute<ExcelFunctionAttribute>() is { ExplicitRegistration: false });
     else
     {
         target = ComServer.CreateInstance(name[..dot]);

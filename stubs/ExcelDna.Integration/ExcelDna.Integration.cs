@@ -18,6 +18,8 @@ namespace ExcelDna.Integration
     {
         public string Description { get; set; }
         public string Category { get; set; }
+        // True for a method that is not registered as a worksheet function of its own.
+        public bool ExplicitRegistration { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Parameter)]

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using BigIntExcel;
+using ExcelDna.Integration;
 using Number_Theory;
 using Xunit;
 
@@ -23,6 +25,15 @@ public class NumberTheoryTests
     {
         Assert.Equal(new object[,] { { "1013", 1 } }, XlFunctions.Factor("1013"));
         Assert.Equal(new object[,] { { "1", 1 } }, XlFunctions.Factor("1"));
+    }
+
+    [Fact]
+    public void FactorFindsFactorsPastTheSmallPrimeTable()
+    {
+        Assert.Equal(new object[,] { { "2", 1 }, { "1009", 1 }, { "1013", 1 } }, XlFunctions.Factor("2044234"));
+        Assert.Equal(new object[,] { { "1009", 1 }, { "2017", 1 } }, XlFunctions.Factor("2035153"));
+        // 276131137 = 5581 * 49477: the order steps miss 5581 and meet the root 16617 exactly.
+        Assert.Equal(new object[,] { { "17", 1 }, { "5581", 1 }, { "49477", 1 } }, XlFunctions.Factor("4694229329"));
     }
 
     [Fact]
@@ -108,6 +119,8 @@ public class NumberTheoryTests
         Assert.Equal(new object[,] { { 1L, 2L }, { 3L, 4L } }, XlFunctions.String2Array("{1,2;3,4}"));
         Assert.Equal(new object[] { 5L, 6L }, XlFunctions.String2Array("{5,6}"));
         Assert.Equal(new object[,] { { 5L, 6L } }, XlFunctions.String2Array("{5,6}", true));
+        Assert.Equal(new object[,] { { 1L, 2L, 3L }, { 4L, 5L, 6L } }, XlFunctions.String2Array("{1,2,3;4,5,6}"));
+        Assert.Single(typeof(XlFunctions).GetMethods(), m => m.Name == "String2Array" && m.GetCustomAttribute<ExcelFunctionAttribute>() is { ExplicitRegistration: false });
         Assert.Throws<FormatException>(() => XlFunctions.String2Array(""));
     }
 }
