@@ -25,7 +25,7 @@ namespace BigIntExcel
         public object addBig(string number1, string number2)
         {
             BigInteger bi1 = new BigInteger(number1);
-            BigInteger bi2 = new BigInteger(number2); ;
+            BigInteger bi2 = new BigInteger(number2);
             BigInteger bi = bi1 + bi2;
 
             return bi.ToString();
@@ -262,7 +262,7 @@ namespace BigIntExcel
         public object subBig(string number1, string number2)
         {
             BigInteger bi1 = new BigInteger(number1);
-            BigInteger bi2 = new BigInteger(number2); ;
+            BigInteger bi2 = new BigInteger(number2);
             BigInteger bi = bi1 - bi2;
 
             return bi.ToString();

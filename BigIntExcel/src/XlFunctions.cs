@@ -698,10 +698,10 @@ namespace BigIntExcel {
             // Both calls use the same pair of primes. The first relies on baseA2's default
             // options, and the second asks for the ordered numeric with multiplier "1". Only
             // element 0 of each returned array is parsed and compared.
-            BigInteger Ok1 = new BigInteger(((object[])test.baseA2(prime1.ToString(), prime2.ToString()))[0].ToString());
-            BigInteger Ok3 = new BigInteger(((object[])test.baseA2(prime1.ToString(), prime2.ToString(), "1", false, false, true))[0].ToString());
+            BigInteger unordered = new BigInteger(((object[])test.baseA2(prime1.ToString(), prime2.ToString()))[0].ToString());
+            BigInteger ordered = new BigInteger(((object[])test.baseA2(prime1.ToString(), prime2.ToString(), "1", false, false, true))[0].ToString());
 
-            return Ok1 == Ok3;
+            return unordered == ordered;
 
         }
 
@@ -721,16 +721,16 @@ namespace BigIntExcel {
 
             // The results are split on single spaces. Token 0 of each run is kept for the output
             // and token 1 is compared, so both results need at least two space-separated tokens.
-            string[] Out2 = test.baseSequenceTime(prime1.ToString(), prime2.ToString(), false).ToString().Split(' ');
-            string[] Out3 = test.baseSequenceTime(prime1.ToString(), prime2.ToString(), true).ToString().Split(' ');
+            string[] unordered = test.baseSequenceTime(prime1.ToString(), prime2.ToString(), false).ToString().Split(' ');
+            string[] ordered = test.baseSequenceTime(prime1.ToString(), prime2.ToString(), true).ToString().Split(' ');
 
             // The result has the form "<TRUE|FALSE> <token0 of unordered> <token0 of ordered>". An
             // example is "TRUE 12 9".
-            string b = "FALSE ";
-            if (Out2[1] == Out3[1]) b = "TRUE ";
-            b = b + Out2[0] + " " + Out3[0];
+            string result = "FALSE ";
+            if (unordered[1] == ordered[1]) result = "TRUE ";
+            result = result + unordered[0] + " " + ordered[0];
 
-            return b;
+            return result;
 
         }
 

@@ -42,7 +42,7 @@ namespace Number_Theory
             Object[,] ArrTemp = new Object[1, 2];
             long length, startOrder;
             int i = 0;
-            BigInteger endOrder = (BigInteger)0;
+            BigInteger endOrder = 0;
             BigInteger factor;
             BigInteger number = new BigInteger(numberIn);
             List<long> smallPrimes = BigInteger.SmallPrimes();
@@ -60,7 +60,7 @@ namespace Number_Theory
             else
             {
                 //Solve
-                factor = (BigInteger)2;
+                factor = 2;
                 length = 1;
                 i = 0;
                 // This is the multiplicative order of 2 modulo the input, worked out once before
@@ -203,19 +203,19 @@ namespace Number_Theory
         {
             Object[,] newArr, Arr2, Arr3;
             BigInteger[] Solution;
-            BigInteger Ratio = (BigInteger)1;
+            BigInteger Ratio = 1;
             newArr = ArrIn;
             long sizeA;
             long Number1, Base1;
             long Power;
             long uchainNum;
-            NumberTheory nt, nt2;
+            NumberTheory nt2;
             bool[] ArrayIn;
             BigInteger[] ArrSave;
 
             // A first base of zero means the totient is 0.
             if (Convert.ToInt64(newArr[0, 0]) == 0)
-                return (BigInteger)0;
+                return 0;
             else
             {
                 // A single row means there is only one base. In that case the base is taken as 1
@@ -234,9 +234,8 @@ namespace Number_Theory
                 Arr2 = AExp(newArr);
                 Solution = new BigInteger[Arr2.GetUpperBound(0) + 1];
 
-                nt = new NumberTheory();
                 for (int i = 0; i <= Arr2.GetUpperBound(0); i++)
-                    Solution[i] = (BigInteger)NonOrderedSeq(Convert.ToInt64(Base1), Convert.ToInt64(Power), Convert.ToInt64(Arr2[(Arr2.GetUpperBound(0) - i), 0]), false, false)[0];
+                    Solution[i] = (BigInteger)NonOrderedSeq(Base1, Power, Convert.ToInt64(Arr2[(Arr2.GetUpperBound(0) - i), 0]), false, false)[0];
 
                 // With three or more bases, the pyramid rows decide how neighbouring Solution
                 // entries are paired and divided. Every pass halves the array until one value
@@ -319,7 +318,7 @@ namespace Number_Theory
             BigInteger Euler = new BigInteger(EulerGermainNumber); //Euler Phi Value
             BigInteger Order = new BigInteger(EulerGermainOrder);
 
-            BigInteger imaxFactor = new BigInteger(BigInteger.IntegerSqrt(Euler));
+            BigInteger imaxFactor = BigInteger.IntegerSqrt(Euler);
             // Starts at the largest value at or below the square root that is congruent to 1
             // modulo the order. For example, root 100 with order 7 gives 100-2+1 = 99.
             BigInteger factor = imaxFactor - imaxFactor % Order + 1;
@@ -370,12 +369,12 @@ namespace Number_Theory
             // Inner setBit builds 2^number, and the outer one raises 2 to that value, giving
             // 2^(2^number)+1. The inner value must fit in Int64, so this only works for small
             // indices.
-            return (BigInteger.setBit(Convert.ToInt64(BigInteger.setBit(number).ToString()))) + 1; ; 
+            return (BigInteger.setBit(Convert.ToInt64(BigInteger.setBit(number).ToString()))) + 1;
         }
         public static BigInteger FermatLucas(long number)
         {
             // Gives 2^number+1. For example, 3 gives 9.
-            return (BigInteger.setBit(number)) + 1; ;
+            return (BigInteger.setBit(number)) + 1;
         }
         /// <summary>
         /// Determines if a number is Fermat.
@@ -435,7 +434,6 @@ namespace Number_Theory
         {
             BigInteger nextValue;
             long msb;
-            bool result2;
             if (number == 0)
                 return false;
 
@@ -445,11 +443,9 @@ namespace Number_Theory
             nextValue = Mersenne(msb + 1);
 
             if (nextValue == number)
-                result2 = true;
-            else
-                result2 = false;
+                return true;
 
-            return result2;
+            return false;
         }
 
 
@@ -474,7 +470,7 @@ namespace Number_Theory
         /// </returns>
         public static BigInteger Order(string number, params object[] Base)
         {
-            BigInteger Solution = (BigInteger)1;
+            BigInteger Solution = 1;
             BigInteger BigBase;
             // The explicit cast parses the decimal string. This is the modulus whose order is
             // being found.
@@ -485,7 +481,7 @@ namespace Number_Theory
             // Bases below 2 are forced to 2, because multiplying by 0 or 1 would never leave the
             // inner loop.
             if (Convert.ToInt64(Base[0]) < 2)
-                BigBase = (BigInteger)2;
+                BigBase = 2;
             else
                 BigBase = new BigInteger(Convert.ToInt64(Base[0]));
 
@@ -563,24 +559,24 @@ namespace Number_Theory
                 // to, since both branches make the same call.
                 if (inclusive)
                     if (exclusive)
-                        return OrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), Convert.ToInt64(calcLength), inclusive, exclusive);
+                        return OrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), calcLength, inclusive, exclusive);
                     else
-                        return OrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), Convert.ToInt64(calcLength), inclusive, exclusive);
+                        return OrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), calcLength, inclusive, exclusive);
                 // Without inclusive, element 0 is the BigInteger bit-pattern, sent back as a
                 // decimal string for COM.
-                ArrList[0] = (((BigInteger)OrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), Convert.ToInt64(calcLength), inclusive, exclusive)[0])).ToString();
+                ArrList[0] = (((BigInteger)OrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), calcLength, inclusive, exclusive)[0])).ToString();
             }
             else
             {
                 if (inclusive)
                 {
                     if (exclusive)
-                        return NonOrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), Convert.ToInt64(calcLength), inclusive, exclusive);
+                        return NonOrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), calcLength, inclusive, exclusive);
                     else
-                        return NonOrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), Convert.ToInt64(calcLength), inclusive, exclusive);
+                        return NonOrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), calcLength, inclusive, exclusive);
                 }
                 else
-                    ArrList[0] = (((BigInteger)NonOrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), Convert.ToInt64(calcLength), inclusive, exclusive)[0])).ToString();
+                    ArrList[0] = (((BigInteger)NonOrderedSeq(Convert.ToInt64(P1), Convert.ToInt64(P2), calcLength, inclusive, exclusive)[0])).ToString();
             }
 
             return ArrList;
@@ -599,7 +595,7 @@ namespace Number_Theory
         public BigInteger bitsOn(string pBase1, string pBase2)
         {
 
-            BigInteger result1 = (BigInteger)0;
+            BigInteger result1 = 0;
             BigInteger PrimeBase = new BigInteger(pBase1);
             BigInteger PrimeBase2 = new BigInteger(pBase2);
 
@@ -667,7 +663,7 @@ namespace Number_Theory
         {
             // Starts from the prime index of the first base. A larger argument given by the caller
             // moves the starting index forward.
-            long n = BigInteger.PrimeIndex((BigInteger)Convert.ToInt32(pBase1));
+            long n = BigInteger.PrimeIndex(Convert.ToInt32(pBase1));
             BigInteger wMod;
             BigInteger primeBase = new BigInteger(pBase1);
             wMod = new BigInteger();
@@ -740,7 +736,7 @@ namespace Number_Theory
         /// <param name="pMod">From Prime = prime * prime2 - 1; sans -1.</param>
         public Object[,] pModiMod(long pMod)
         {
-            int ArrIn;
+            int row;
             Object[,] newArr;
             NumberTheory num;
             // The row count is pMod, so valid rows run from 0 to pMod-1. Rows whose index shares a
@@ -764,16 +760,16 @@ namespace Number_Theory
                 BigInteger base2test = num.iMod(prime.ToString(), base2.ToString());
                 if (base2test < pMod)
                 {
-                    ArrIn = Convert.ToInt32(base2test.ToString());
+                    row = Convert.ToInt32(base2test.ToString());
                     BigInteger factOf = (prime - base2 % prime);
                     BigInteger base2test2 = ((prime - 1) % factOf);
                     // Only the first prime found for a row is kept, and only when (prime-1) mod
                     // (prime - base2 mod prime) equals pMod.
-                    if (newArr[ArrIn,0] == null && base2test2 == pMod)
+                    if (newArr[row,0] == null && base2test2 == pMod)
                     {
-                        newArr[ArrIn, 0] = Convert.ToInt64(base2test.ToString());
-                        newArr[ArrIn, 1] = Convert.ToInt64(prime.ToString());
-                        newArr[ArrIn, 2] = Convert.ToInt64(base2.ToString());
+                        newArr[row, 0] = Convert.ToInt64(base2test.ToString());
+                        newArr[row, 1] = Convert.ToInt64(prime.ToString());
+                        newArr[row, 2] = Convert.ToInt64(base2.ToString());
                         
                     }
 
@@ -867,7 +863,7 @@ namespace Number_Theory
             BigInteger pMod = new BigInteger(pBase1);
             BigInteger pMod2 = new BigInteger(pBase2);
             BigInteger powerOut = new BigInteger();
-            BigInteger powerOut2, step1, step2, step3;
+            BigInteger step1, step2, step3;
 
             if (pMod == 1)
                 step3 = 1;
@@ -881,9 +877,7 @@ namespace Number_Theory
             if (nMod == step3)
                 powerOut = (nMod * step1);
 
-            powerOut2 = powerOut;
-
-            return powerOut2;
+            return powerOut;
         }
 
         public BigInteger SeqRemainderPart(string pBase1_index, string pBase1, string pBase2)
@@ -1089,7 +1083,7 @@ namespace Number_Theory
             // Layout: row 0 is the number itself, then cofactors in descending order, then small
             // divisors, with 2*arrLen+1-z rows in all.
             Object[,] retn = new Object[2 * arrLen + 1 - z, 2];
-            retn[0, 0] = Convert.ToInt64(number);
+            retn[0, 0] = number;
             retn[0, 1] = 1;
 
             if (number > 1) {
@@ -1114,7 +1108,7 @@ namespace Number_Theory
             // Builds on divisors of 2n and keeps only those divisible by the same power of two as
             // the first entry.
             Object[,] newArr = numberTheory.Mersenne2Euler(2 * number);
-            Object[,] retn = new Object[0, 0], i;
+            Object[,] retn = new Object[0, 0], retn2;
             long j, k, l;
             long newTestNum = (long)newArr[0, 0];
             long mark = 0;
@@ -1132,15 +1126,15 @@ namespace Number_Theory
                         retn = new Object[1, 2];
                     else
                     {
-                        i = new Object[retn.GetLength(0), retn.GetLength(1)];
+                        retn2 = new Object[retn.GetLength(0), retn.GetLength(1)];
                         for (k = 0; k <= retn.GetUpperBound(0); k++)
                             for (l = 0; l <= retn.GetUpperBound(1); l++)
-                                i[k, l] = retn[k, l];
+                                retn2[k, l] = retn[k, l];
 
-                        retn = new Object[i.GetLength(0) + 1, i.GetLength(1)];
-                        for (k = 0; k <= i.GetUpperBound(0); k++)
-                            for (l = 0; l <= i.GetUpperBound(1); l++)
-                                retn[k, l] = i[k, l];
+                        retn = new Object[retn2.GetLength(0) + 1, retn2.GetLength(1)];
+                        for (k = 0; k <= retn2.GetUpperBound(0); k++)
+                            for (l = 0; l <= retn2.GetUpperBound(1); l++)
+                                retn[k, l] = retn2[k, l];
                     }
                     retn[retn.GetUpperBound(0), 0] = newArr[j, 0];
                     retn[retn.GetUpperBound(0), 1] = newArr[j, 1];
@@ -1221,7 +1215,7 @@ namespace Number_Theory
             Object[] theN;
             // phiMul is (phi(n)-1)/n. pd and pd_Full split it into remainder and quotient modulo
             // n.
-            BigInteger phiMul = (Euler(number) - 1) / (BigInteger)number,
+            BigInteger phiMul = (Euler(number) - 1) / number,
                        pd = phiMul % number,
                        pd_Full = (phiMul - pd) / number;
 
@@ -1245,10 +1239,10 @@ namespace Number_Theory
                 i = 1;
                 // Starting bound for i, taken from sqrt(4*pd_Full)/n. For odd n the bound is
                 // matched to the parity of pd_Full.
-                iMaxFac = (BigInteger.IntegerSqrt(new BigInteger(4) * pd_Full) / (BigInteger)number); //iMax For i;
+                iMaxFac = (BigInteger.IntegerSqrt(new BigInteger(4) * pd_Full) / number); //iMax For i;
                 if (BigInteger.IsBitSet(number, 0))
                 {
-                    m = (BigInteger)2;
+                    m = 2;
                     i = 2;
                     if (BigInteger.IsBitSet(pd_Full, 0) ^ (BigInteger.IsBitSet(iMaxFac, 0)))
                         iMaxFac++; //to q max factor and maybe to q2.;
@@ -1270,14 +1264,13 @@ namespace Number_Theory
                         tempN = new BigInteger[ArrSave.GetLength(0) + 1];
                         for (int q = 0; q <= ArrSave.GetUpperBound(0); q++)
                             tempN[q] = ArrSave[q];
-                        var temp5 = ((phiMul - i) / (i * number + 1));
-                        phiMul = temp5; //temp value 2;
+                        phiMul = (phiMul - i) / (i * number + 1);
                         pd = (phiMul % number);    //where the remainder of the sequence appears after adding key i.
                         pd_Full = (phiMul - pd) / number;
                         // Stops once phiMul*n+1 is prime.
                         if (BigInteger.IsPrime(phiMul * number + 1))
                             break;
-                        iMaxFac = (BigInteger.IntegerSqrt(new BigInteger(4) * pd_Full) / (BigInteger)number); //iMax For i;
+                        iMaxFac = (BigInteger.IntegerSqrt(new BigInteger(4) * pd_Full) / number); //iMax For i;
                         if (BigInteger.IsBitSet(number, 0)) {
                             if (BigInteger.IsBitSet(pd_Full, 0) ^ (BigInteger.IsBitSet(iMaxFac, 0)))
                                 iMaxFac++; //to q max factor and maybe to q2.;
@@ -1313,8 +1306,7 @@ namespace Number_Theory
                             tempN = new BigInteger[ArrSave.GetLength(0) + 1];
                             for (int q = 0; q <= ArrSave.GetUpperBound(0); q++)
                                 tempN[q] = ArrSave[q];
-                            var temp5 = (phiMul - q2) / (q2 * number + 1);
-                            phiMul = temp5; //temp value 2;
+                            phiMul = (phiMul - q2) / (q2 * number + 1);
                             pd = (phiMul % number);    //where the remainder of the sequence appears after adding key i.
                             pd_Full = (phiMul - pd) / number;
                             if (BigInteger.IsPrime(phiMul * number + 1))
@@ -1335,7 +1327,7 @@ namespace Number_Theory
             tempN[tempN.GetUpperBound(0)] = phiMul;
             theN = new Object[tempN.GetLength(0)];
             for (int q = 0; q <= tempN.GetUpperBound(0); q++)
-                theN[q] = ((tempN[q] * (BigInteger)number) + 1).ToString();
+                theN[q] = ((tempN[q] * number) + 1).ToString();
 
             return theN;
         }
@@ -1371,7 +1363,7 @@ namespace Number_Theory
                 if (order % 2 == 0 || odd)
                 {
                     for (j = 0; j <= newArr3.GetUpperBound(0); j++)
-                        if ((BigInteger)(long)newArr3[j, 0] == order)
+                        if ((long)newArr3[j, 0] == order)
                             if (Euler((long)newArr3[j, 0]) / (BigInteger)newArr[i, 0].ToString() > 1)
                             {
                                 if ((retn == null) || (retn.Length == 0))
@@ -1437,8 +1429,8 @@ namespace Number_Theory
 
                     order = Order(newArr[i, 0].ToString(), 2);
                     for (j = 0; j <= retn.GetUpperBound(0); j++)
-                        if ((BigInteger)(long)retn[j, 0] == order)
-                            if (Euler((long)retn[j, 0]) / Convert.ToInt64(newArr[i, 0]) == (BigInteger)1)
+                        if ((long)retn[j, 0] == order)
+                            if (Euler((long)retn[j, 0]) / Convert.ToInt64(newArr[i, 0]) == 1)
                                 retn[j, 1] = Convert.ToInt64(retn[j, 1]) + Convert.ToInt64(newArr[i, 1]);
                 }
 
@@ -1586,11 +1578,10 @@ namespace Number_Theory
         {
             for (var i = 0; i <= (ArrIn.GetUpperBound(0) - 1); i++)
             {
-                for (var breakChar = i + 1; breakChar <= ArrIn.GetUpperBound(0); breakChar++)
+                for (var j = i + 1; j <= ArrIn.GetUpperBound(0); j++)
                 {
-                    bool _retn22 = IsGreaterThan(i, breakChar, ArrIn);
-                    if (_retn22)
-                        ArrIn = Switch(i, breakChar, ArrIn);
+                    if (IsGreaterThan(i, j, ArrIn))
+                        ArrIn = Switch(i, j, ArrIn);
                 }
             }
             return ArrIn;
@@ -1758,8 +1749,8 @@ namespace Number_Theory
         }
         private Object[] pMaxBit(string pBase1, string pBase2)
         {
-            BigInteger Base1Int = new BigInteger(pBase1) * 1,
-                        Base2Int = new BigInteger(pBase2) * 1;
+            BigInteger Base1Int = new BigInteger(pBase1),
+                        Base2Int = new BigInteger(pBase2);
             long FloorBase = Convert.ToInt32((Base2Int / Base1Int).ToString()),
                    CeilBase = FloorBase + 1;
 
