@@ -112,9 +112,9 @@ namespace BigIntExcel {
                      Description = "The BigInteger number")]
             string number) {
 
-            BigInteger test = new BigInteger();
+            BigInteger bi1 = new BigInteger();
 
-            return test.BitsSet(number);
+            return bi1.BitsSet(number);
 
         }
 
@@ -508,10 +508,10 @@ namespace BigIntExcel {
                      Description = "The Euler order")]
             string order) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
             // Both number and order are passed as strings.
-            return test.EulerFactor(number, order).ToString();
+            return numberTheory.EulerFactor(number, order).ToString();
         }
 
         [ExcelFunction(Description = "Euler function execution time",
@@ -521,10 +521,10 @@ namespace BigIntExcel {
                      Description = "The factors of the number")]
             object[,] number) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
             // The 2-D range arrives from Excel as object[,] and is passed on unchanged.
-            return test.EulerTime(number);
+            return numberTheory.EulerTime(number);
         }
         
         [ExcelFunction(Description = "Factor function Factor(number)",
@@ -534,10 +534,10 @@ namespace BigIntExcel {
                      Description = "The number to be factored")]
             string number) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
             // Returns a 2-D array, so in Excel it is entered as an array formula over a range.
-            return test.Factor(number);
+            return numberTheory.Factor(number);
         }
 
         [ExcelFunction(Description = "Factor Bases function FactorBases(number) = number of prime bases",
@@ -547,9 +547,9 @@ namespace BigIntExcel {
                      Description = "The number to be factored into bases")]
             string number) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.FactorBases(number);
+            return numberTheory.FactorBases(number);
         }
 
         [ExcelFunction(Description = "Fermat function F(number) = 2 ^ 2 ^ number",
@@ -676,10 +676,10 @@ namespace BigIntExcel {
             bool bits = Check(bitArray, false);
             bool ordered = Check(orderedNumeric, false);
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
             // The options are passed on in the order multiplier, bit numeric, bit array, ordered.
-            return test.baseA2(prime1, prime2, multi, num, bits, ordered);
+            return numberTheory.baseA2(prime1, prime2, multi, num, bits, ordered);
         }
 
         [ExcelFunction(Description = "Compares the non-ordered sequence to the ordered sequence",
@@ -694,12 +694,12 @@ namespace BigIntExcel {
 
             // Returns TRUE when the unordered and ordered sequence methods give the same leading
             // value for the two prime bases.
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
             // Both calls use the same pair of primes. The first relies on baseA2's default
             // options, and the second asks for the ordered numeric with multiplier "1". Only
             // element 0 of each returned array is parsed and compared.
-            BigInteger unordered = new BigInteger(((object[])test.baseA2(prime1.ToString(), prime2.ToString()))[0].ToString());
-            BigInteger ordered = new BigInteger(((object[])test.baseA2(prime1.ToString(), prime2.ToString(), "1", false, false, true))[0].ToString());
+            BigInteger unordered = new BigInteger(((object[])numberTheory.baseA2(prime1.ToString(), prime2.ToString()))[0].ToString());
+            BigInteger ordered = new BigInteger(((object[])numberTheory.baseA2(prime1.ToString(), prime2.ToString(), "1", false, false, true))[0].ToString());
 
             return unordered == ordered;
 
@@ -717,12 +717,12 @@ namespace BigIntExcel {
 
             // Times the base sequence both ways, with the flag false and then true, and reports
             // whether they agree.
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
             // The results are split on single spaces. Token 0 of each run is kept for the output
             // and token 1 is compared, so both results need at least two space-separated tokens.
-            string[] unordered = test.baseSequenceTime(prime1.ToString(), prime2.ToString(), false).ToString().Split(' ');
-            string[] ordered = test.baseSequenceTime(prime1.ToString(), prime2.ToString(), true).ToString().Split(' ');
+            string[] unordered = numberTheory.baseSequenceTime(prime1.ToString(), prime2.ToString(), false).ToString().Split(' ');
+            string[] ordered = numberTheory.baseSequenceTime(prime1.ToString(), prime2.ToString(), true).ToString().Split(' ');
 
             // The result has the form "<TRUE|FALSE> <token0 of unordered> <token0 of ordered>". An
             // example is "TRUE 12 9".
@@ -744,9 +744,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.bitsOn(prime1, prime2).ToString();
+            return numberTheory.bitsOn(prime1, prime2).ToString();
         }
 
         [ExcelFunction(Description = "Calculates highs and lows between segments of two prime bases",
@@ -762,9 +762,9 @@ namespace BigIntExcel {
                      Description = "The nMod")]
             string nMod) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.HL(pMod, iMod, nMod);
+            return numberTheory.HL(pMod, iMod, nMod);
         }
 
         [ExcelFunction(Description = "Calculates the iMod of two prime bases",
@@ -777,9 +777,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.iMod(prime1, prime2).ToString();
+            return numberTheory.iMod(prime1, prime2).ToString();
         }
 
         [ExcelFunction(Description = "Calculates the prime 2 base",
@@ -799,9 +799,9 @@ namespace BigIntExcel {
             // A blank or omitted index argument becomes "0".
             string index2 = Check(index, "0");
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.pBase2(pMod, prime1, index2).ToString();
+            return numberTheory.pBase2(pMod, prime1, index2).ToString();
         }
 
         [ExcelFunction(Description = "Calculates the pMod of two prime bases",
@@ -814,9 +814,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.pMod(prime1, prime2).ToString();
+            return numberTheory.pMod(prime1, prime2).ToString();
         }
 
         [ExcelFunction(Description = "Calculates n pBase2s for a given pMod and pBase1",
@@ -839,9 +839,9 @@ namespace BigIntExcel {
             // A blank or omitted index argument becomes "0".
             string index2 = Check(index, "0");
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            BigInteger[] num = test.pMod_Bases(pMod, prime1, numBases, index2);
+            BigInteger[] num = numberTheory.pMod_Bases(pMod, prime1, numBases, index2);
             // The output holds exactly numBases entries, taken from the front of the returned
             // array. That array must therefore hold at least numBases items, and numBases 0
             // returns an empty array.
@@ -863,9 +863,9 @@ namespace BigIntExcel {
                      Description = "The pMod")]
            long pMod) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.pModiMod(pMod);
+            return numberTheory.pModiMod(pMod);
         }
 
         [ExcelFunction(Description = "Calculates n pBase2s for a given pMod and pBase1",
@@ -888,9 +888,9 @@ namespace BigIntExcel {
             // A blank or omitted index argument becomes "0".
             string index2 = Check(index, "0");
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.pModLen_Bases(pMod, prime1, numBases, index2);
+            return numberTheory.pModLen_Bases(pMod, prime1, numBases, index2);
 
         }
 
@@ -907,9 +907,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.SeqBase(index, prime1, prime2).ToString();
+            return numberTheory.SeqBase(index, prime1, prime2).ToString();
         }
 
         [ExcelFunction(Description = "Calculates the sequence integer between segments of two prime bases",
@@ -925,9 +925,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.SeqIntegerPart(index, prime1, prime2).ToString();
+            return numberTheory.SeqIntegerPart(index, prime1, prime2).ToString();
         }
 
         [ExcelFunction(Description = "Calculates the sequence remainder between segments of two prime bases",
@@ -943,9 +943,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.SeqRemainderPart(index, prime1, prime2).ToString();
+            return numberTheory.SeqRemainderPart(index, prime1, prime2).ToString();
 
         }
         
@@ -962,9 +962,9 @@ namespace BigIntExcel {
                      Description = "The second prime base > the first")]
             string prime2) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.nModSequence(pMod, prime1, prime2);
+            return numberTheory.nModSequence(pMod, prime1, prime2);
         }
 
         [ExcelFunction(Description = "Calculates highs and lows between segments of two prime bases and returns true if high",
@@ -980,9 +980,9 @@ namespace BigIntExcel {
                      Description = "The nMod")]
             string nMod) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.TF(pMod, iMod, nMod);
+            return numberTheory.TF(pMod, iMod, nMod);
         }
 
         [ExcelFunction(Description = "Combination function Combination(number)",
@@ -992,9 +992,9 @@ namespace BigIntExcel {
                      Description = "The number to be factored into combinations")]
             Int64 number) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.Combination(number);
+            return numberTheory.Combination(number);
         }
 
         [ExcelFunction(Description = "Convert FermatLucas to Euler numbers function Mersenne2Euler(number)",
@@ -1004,9 +1004,9 @@ namespace BigIntExcel {
                      Description = "The FermatLucas exponent to be converted into Euler numbers")]
             Int64 number) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.FermatLucas2Euler(number);
+            return numberTheory.FermatLucas2Euler(number);
         }
 
         [ExcelFunction(Description = "Determines the Germain primes Germain(number)",
@@ -1029,9 +1029,9 @@ namespace BigIntExcel {
                      Description = "Odd - true if Mersenne - Even - false if FermatLucas")]
             Boolean odd) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.GermainFactor(number, odd);
+            return numberTheory.GermainFactor(number, odd);
         }
 
         [ExcelFunction(Description = "Germain function execution time",
@@ -1041,9 +1041,9 @@ namespace BigIntExcel {
                      Description = "The Germain number")]
             Int64 number) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.GermainTime(number);
+            return numberTheory.GermainTime(number);
         }
 
         [ExcelFunction(Description = "Germain function execution time",
@@ -1062,9 +1062,9 @@ namespace BigIntExcel {
                      Description = "The maximum run time")]
             Int64 time) {
 
-            var test = new NumberTheory();
+            var numberTheory = new NumberTheory();
 
-            return test.GermainTime_i(number,g,i,time);
+            return numberTheory.GermainTime_i(number,g,i,time);
         }
 
         [ExcelFunction(Description = "Convert Mersenne to Euler numbers function Mersenne2Euler(number)",
@@ -1074,8 +1074,8 @@ namespace BigIntExcel {
                      Description = "The Mersenne exponent to be converted into Euler numbers")]
             Int64 number) {
 
-            var test = new NumberTheory();
-            return test.Mersenne2Euler(number);
+            var numberTheory = new NumberTheory();
+            return numberTheory.Mersenne2Euler(number);
         }
 
         [ExcelFunction(Description = "Array to string conversion",
@@ -1085,10 +1085,10 @@ namespace BigIntExcel {
                      Description = "The 1 or 2 dimensional array to be converted to string")]
             object objectarray) {
 
-            var test = new Support();
+            var support = new Support();
 
             // Accepts either a 1-D or a 2-D array held as a plain object.
-            return test.Array2String(objectarray);
+            return support.Array2String(objectarray);
 
         }
 
@@ -1099,9 +1099,9 @@ namespace BigIntExcel {
                      Description = "The string to be converted to a 1 or 2 dimensional array")]
             string StringArray) {
 
-            var test = new Support();
+            var support = new Support();
 
-            return test.String2Array(StringArray);
+            return support.String2Array(StringArray);
         }
 
         /// <summary>
@@ -1119,10 +1119,10 @@ namespace BigIntExcel {
                      Description = "Optional Force2D -- default false")]
             bool Force2D) {
 
-            var test = new Support();
+            var support = new Support();
 
             // Force2D is passed through to the Support conversion.
-            return test.String2Array(StringArray, Force2D);
+            return support.String2Array(StringArray, Force2D);
         }
 
     }
